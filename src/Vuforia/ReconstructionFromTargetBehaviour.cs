@@ -1,0 +1,9 @@
+namespace Vuforia
+{
+    /// <summary>
+    /// Concrete subclass that lets Unity attach it. All behaviour is inherited.
+    /// </summary>
+    public class ReconstructionFromTargetBehaviour : ReconstructionFromTargetAbstractBehaviour
+    {
+    }
+}
