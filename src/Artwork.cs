@@ -21,10 +21,9 @@ public class Artwork {
 		return artwork["id"].Value == _current_id;
 	}
 	
-	/// <summary>
-	/// Has an empty body; the current artwork id is left unchanged.
-	/// </summary>
 	public static void SetCurrentIdToDefault ()
 	{
+		// Needs at least one artwork; the first entry becomes the default.
+		CurrentId = AppManager.db.artworks[0]["id"].Value;
 	}
 }
