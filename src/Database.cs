@@ -41,6 +41,8 @@ public class Database
 				while(!www.isDone) {
 					Debug.Log ("Loading database at path: " + jsonPath);
 				}
+				if (!string.IsNullOrEmpty(www.error))
+					throw new Exception(www.error);
 				_json_text = www.text;
 			}
 			catch(Exception readEx)

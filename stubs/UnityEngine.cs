@@ -687,14 +687,31 @@ namespace UnityEngine
 	/// </summary>
 	public class WWW
 	{
+		/// <summary>
+		/// Downloads at once. A failure is not thrown: it is kept in error, as the engine does.
+		/// </summary>
 		public WWW (string url)
 		{
-			using (HttpClient client = new HttpClient())
-				text = client.GetStringAsync(url).GetAwaiter().GetResult();
+			text = string.Empty;
+			try
+			{
+				using (HttpClient client = new HttpClient())
+				using (HttpResponseMessage response = client.GetAsync(url).GetAwaiter().GetResult())
+				{
+					text = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
+					if (!response.IsSuccessStatusCode)
+						error = (int)response.StatusCode + " " + response.ReasonPhrase;
+				}
+			}
+			catch (HttpRequestException e)
+			{
+				error = e.Message;
+			}
 		}
 
 		public bool isDone { get { return true; } }
 		public string text { get; private set; }
+		public string error { get; private set; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading.Tasks;
 using SimpleJSON;
 using UnityEngine;
@@ -45,11 +46,18 @@ public class ScriptTests : EngineTest
 				HttpListenerContext context = listener.GetContext();
 				context.Response.OutputStream.Write(File.ReadAllBytes(Path.Combine(Application.streamingAssetsPath, "database.json")));
 				context.Response.Close();
+				// A server error whose page is itself JSON.
+				context = listener.GetContext();
+				context.Response.StatusCode = 404;
+				context.Response.OutputStream.Write(Encoding.UTF8.GetBytes("{\"error\": \"not found\"}"));
+				context.Response.Close();
 			});
 			Database db = new Database();
 			db.LoadFromFile(url + "database.json");
-			await serve;
 			Assert.Equal("autumn", db.exhibitions[1]["id"].Value);
+			Assert.Equal("Database: unable to stream from url",
+				Assert.Throws<InvalidOperationException>(() => new Database().LoadFromFile(url + "missing.json")).Message);
+			await serve;
 		}
 	}
 
