@@ -114,21 +114,23 @@ public class ArtworkController : MonoBehaviour
 
 			string flatbox_path = "Artworks/" + flatbox_name;
 
-			// A missing side texture aborts all of Show, so the frame and the front picture are
-			// not drawn either.
+			// A missing side texture only leaves the box hidden; the frame and the front picture
+			// are still drawn.
 			Texture flatboxSource = Resources.Load(flatbox_path) as Texture;
 			if (!flatboxSource)
 			{
 				Debug.LogError ("FlatboxTexture '"+flatbox_path+"' is null!");
-				return;
 			}
-			// A copy is displayed so that Hide can destroy it without touching the loaded
-			// resource.
-			_flatboxTexture = (Texture)
-				Instantiate(flatboxSource);
+			else
+			{
+				// A copy is displayed so that Hide can destroy it without touching the loaded
+				// resource.
+				_flatboxTexture = (Texture)
+					Instantiate(flatboxSource);
 
-			_flatBox.renderer.material.mainTexture = _flatboxTexture;
-			_flatBox.SetActive(true);
+				_flatBox.renderer.material.mainTexture = _flatboxTexture;
+				_flatBox.SetActive(true);
+			}
 		}
 
 		if (_data!=null && _data["has_frame"].AsBool)

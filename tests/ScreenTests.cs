@@ -74,6 +74,21 @@ public class ScreenTests : EngineTest
 		Run("marker joker_c TRACKED", "wait 0.1");
 		Assert.False(Shown("PromptCartel"));
 		Assert.DoesNotContain(Player.roots, o => o.name.StartsWith("Selection"));
+
+		// Without its side texture, the artwork still gets its frame and picture.
+		string side = Path.Combine(AppContext.BaseDirectory, "Resources", "Artworks", "harbour_side.png");
+		File.Move(side, side + ".off");
+		try
+		{
+			Run("marker joker_c NOT_FOUND", "marker joker_a TRACKED", "wait 0.1");
+		}
+		finally
+		{
+			File.Move(side + ".off", side);
+		}
+		artwork = GameObject.Find("Selection(Clone) #sel_harbour").transform.GetChild(0);
+		Assert.Equal("harbour(Clone)", artwork.Find("Plane").GetComponent<Renderer>().material.mainTexture.name);
+		Assert.NotNull(artwork.Find("oak(Clone)"));
 	}
 
 	[Fact]
