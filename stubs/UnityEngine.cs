@@ -683,13 +683,11 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Downloads the whole text at once with HttpClient, so it is done when made.
+	/// Downloads the whole text at once with HttpClient, so it is done when made. A failure is not
+	/// thrown: it is kept in error, as the engine does.
 	/// </summary>
 	public class WWW
 	{
-		/// <summary>
-		/// Downloads at once. A failure is not thrown: it is kept in error, as the engine does.
-		/// </summary>
 		public WWW (string url)
 		{
 			text = string.Empty;
