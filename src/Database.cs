@@ -12,7 +12,7 @@ using System;
 public class Database
 {
 	private JSONNode _json_node;
-	private JSONNode _json_text;
+	private string _json_text;
 
 	public Database()
 	{

@@ -85,11 +85,6 @@ namespace SimpleJSON
 		{
 			return ReferenceEquals(node, null) ? null : node.Value;
 		}
-
-		public static implicit operator JSONNode (string value)
-		{
-			return new JSONNode(JsonSerializer.SerializeToElement(value));
-		}
 	}
 
 	public class JSONArray : JSONNode
