@@ -13,8 +13,8 @@ public class Cartel
 	public string title_part2_normal_fr;
 	public string title_part3_italic_fr;
 	public string title_part1_italic_en;
-	public string title_part2_italic_en;
-	public string title_part3_normal_en;
+	public string title_part2_normal_en;
+	public string title_part3_italic_en;
 	public int year;
 	public string copyright_fr;
 	public string copyright_en;
