@@ -131,6 +131,6 @@ public class HomeController : MonoBehaviour {
 	}
 
 	public void ShowAudioInfo() {
-		MobileNativeMessage msg = new MobileNativeMessage(CopyController.GetCopy("info_audio_title"), CopyController.GetCopy("info_audio_message"  ));
+		new MobileNativeMessage(CopyController.GetCopy("info_audio_title"), CopyController.GetCopy("info_audio_message"));
 	}
 }
