@@ -74,7 +74,7 @@ public class AppManager : MonoBehaviour
 		
 		if (!app_manager) {
 			app_manager = (GameObject)Instantiate(
-				(GameObject)Resources.Load("Prefabs/AppManager", typeof(GameObject))
+				Resources.Load("Prefabs/AppManager", typeof(GameObject))
 				);
 			
 		}
